@@ -38,6 +38,7 @@ public class LocalizationManager : MonoBehaviour
 
 
 
+        string language = PlayerPrefs.GetString("language");
         switchenglish();
         if (Application.systemLanguage == SystemLanguage.English)     //default language from the system language
         {
@@ -52,7 +53,6 @@ public class LocalizationManager : MonoBehaviour
             switchspanish();
         }
 
-        string language = PlayerPrefs.GetString("language");
         if (language == "spanish")
         {
             switchspanish();
