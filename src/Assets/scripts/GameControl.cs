@@ -87,7 +87,7 @@ public class GameControl : MonoBehaviour
         score = 1000000 - (int)timepass;
         highscores.Add(score);
         highscores.Sort();
-        
+        Save();
         timepass = 0;
     }
     public void restart()
@@ -96,7 +96,7 @@ public class GameControl : MonoBehaviour
         score = 1000000 - (int)timepass;
         highscores.Add(score);
         highscores.Sort();
-        
+        Save();
         timepass = 0;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 
