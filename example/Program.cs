@@ -118,6 +118,13 @@ public static class Game
 
     static Text Label(string name, GameObject parent) => Make(name, parent).AddComponent<Text>();
 
+    static GameObject Panel(string name, GameObject parent, string speaker, out Text text, bool active = true)
+    {
+        var panel = Make(name, parent, active);
+        text = Label(speaker, panel);
+        return panel;
+    }
+
     static Button Press(string name, GameObject parent, Action click)
     {
         var button = Make(name, parent).AddComponent<Button>();
@@ -168,14 +175,10 @@ public static class Game
     {
         var story = Make("NarrativeManager").AddComponent<NarrativeManager>();
         Sound(story.gameObject, "thunder");
-        story.messagepanel = Make("messagepanel", null, false);
-        story.messagetext = Label("narrator", story.messagepanel);
-        story.piratesspeechpanel = Make("piratesspeechpanel", null, false);
-        story.piratesspeechtext = Label("pirate", story.piratesspeechpanel);
-        story.oldmanspeechpanel = Make("oldmanspeechpanel", null, false);
-        story.oldmanspeechtext = Label("old man", story.oldmanspeechpanel);
-        story.parrtorspeechpanel = Make("parrotspeechpanel", null, false);
-        story.parrotspeechtext = Label("parrot", story.parrtorspeechpanel);
+        story.messagepanel = Panel("messagepanel", null, "narrator", out story.messagetext, false);
+        story.piratesspeechpanel = Panel("piratesspeechpanel", null, "pirate", out story.piratesspeechtext, false);
+        story.oldmanspeechpanel = Panel("oldmanspeechpanel", null, "old man", out story.oldmanspeechtext, false);
+        story.parrtorspeechpanel = Panel("parrotspeechpanel", null, "parrot", out story.parrotspeechtext, false);
         story.oldman = Make("oldman", null, false);
         story.narrativelist = Enumerable.Range(1, 22).Select(i => "intro" + i).ToList();
         Press("next", null, story.speaker);
@@ -214,21 +217,15 @@ public static class Game
         Press("tryagain", menus.gameoverscreen, () => GameControl.control.tryagain());
 
         menus.firstpanel = Make("firstpanel");
-        menus.fmessagepanel = Make("fmessagepanel", menus.firstpanel);
-        menus.fmessagetext = Label("narrator", menus.fmessagepanel);
-        menus.fpiratesspeechpanel = Make("fpiratesspeechpanel", menus.firstpanel);
-        menus.fpiratesspeechtext = Label("pirate", menus.fpiratesspeechpanel);
-        menus.fparrotssspeechpanel = Make("fparrotsspeechpanel", menus.firstpanel);
-        menus.fparrotsspeechtext = Label("parrot", menus.fparrotssspeechpanel);
+        menus.fmessagepanel = Panel("fmessagepanel", menus.firstpanel, "narrator", out menus.fmessagetext);
+        menus.fpiratesspeechpanel = Panel("fpiratesspeechpanel", menus.firstpanel, "pirate", out menus.fpiratesspeechtext);
+        menus.fparrotssspeechpanel = Panel("fparrotsspeechpanel", menus.firstpanel, "parrot", out menus.fparrotsspeechtext);
         Press("next", menus.firstpanel, menus.firstspeech);
 
         menus.castlepanel = Make("castlepanel");
-        menus.messagepanel = Make("messagepanel", menus.castlepanel);
-        menus.messagetext = Label("narrator", menus.messagepanel);
-        menus.piratesspeechpanel = Make("piratesspeechpanel", menus.castlepanel);
-        menus.piratesspeechtext = Label("pirate", menus.piratesspeechpanel);
-        menus.kingsspeechpanel = Make("kingsspeechpanel", menus.castlepanel);
-        menus.kingsspeechtext = Label("king", menus.kingsspeechpanel);
+        menus.messagepanel = Panel("messagepanel", menus.castlepanel, "narrator", out menus.messagetext);
+        menus.piratesspeechpanel = Panel("piratesspeechpanel", menus.castlepanel, "pirate", out menus.piratesspeechtext);
+        menus.kingsspeechpanel = Panel("kingsspeechpanel", menus.castlepanel, "king", out menus.kingsspeechtext);
         Press("next", menus.castlepanel, menus.speaker);
         menus.castlestuff = Make("castlestuff", null, false);
         menus.king = Make("king", menus.castlestuff);
