@@ -39,6 +39,7 @@ public static class Game
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         int number = 0;
+        var gears = Gears();
         if (words.Length > 1 && words[0] == "click")
         {
             var button = Engine.Objects.Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.gameObject.name == words[1]);
@@ -46,9 +47,9 @@ public static class Game
             button.onClick.Invoke();
             Frames(1);
         }
-        else if (words.Length == 2 && words[0] == "gear" && int.TryParse(words[1], out number) && number >= 1 && number <= Gears().Length)
+        else if (words.Length == 2 && words[0] == "gear" && int.TryParse(words[1], out number) && number >= 1 && number <= gears.Length)
         {
-            Gears()[number - 1].OnClick();
+            gears[number - 1].OnClick();
             Frames(FramesPerSecond);
         }
         else if (words.Length > 1 && words[0] == "key" && (words.Length == 2 || int.TryParse(words[2], out number) && number > 0))
@@ -135,7 +136,7 @@ public static class Game
     static AudioSource Sound(GameObject g, string clip)
     {
         var source = g.AddComponent<AudioSource>();
-        source.clip = clip == null ? null : new AudioClip { name = clip };
+        source.clip = Clip(clip);
         return source;
     }
 
@@ -210,7 +211,7 @@ public static class Game
         Make("MineLayer").AddComponent<MineLayer>().mine = mine;
 
         var menus = Make("menus", null, true, "menus").AddComponent<MenuScript>();
-        Sound(menus.gameObject, null);
+        menus.gameObject.AddComponent<AudioSource>();
         menus.gameoverscreen = Make("gameoverscreen");
         menus.scoretext = Label("score", menus.gameoverscreen);
         Press("reset", menus.gameoverscreen, menus.resetfunc);

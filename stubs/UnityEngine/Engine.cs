@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> objects = new List<GameObject>();
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
-        static List<(MonoBehaviour owner, IEnumerator routine, float wait, int frame)> routines = new List<(MonoBehaviour, IEnumerator, float, int)>();
+        static readonly List<Routine> routines = new List<Routine>();
         static List<MonoBehaviour> toAwake;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static string pending;
@@ -78,10 +78,8 @@ namespace UnityEngine
             foreach (var b in live) if (b != null && b.enabled && b.gameObject.activeInHierarchy) Send(b, "Update");
             foreach (var r in routines.ToList())
             {
-                int i = routines.IndexOf(r);
-                if (r.owner == null) routines.RemoveAt(i);
-                else if (r.frame < frame && r.wait - step <= 0.0001f) { routines.RemoveAt(i); Step(r.owner, r.routine); }
-                else if (r.frame < frame) routines[i] = (r.owner, r.routine, r.wait - step, r.frame);
+                if (r.owner == null) routines.Remove(r);
+                else if (r.frame < frame && (r.wait -= step) <= 0.0001f) { routines.Remove(r); Step(r.owner, r.routine); }
             }
             Overlaps();
             up.Clear();
@@ -96,7 +94,15 @@ namespace UnityEngine
 
         static void Step(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine.MoveNext()) routines.Add((owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0, frame));
+            if (routine.MoveNext()) routines.Add(new Routine { owner = owner, routine = routine, wait = (routine.Current as WaitForSeconds)?.seconds ?? 0, frame = frame });
+        }
+
+        class Routine
+        {
+            public MonoBehaviour owner;
+            public IEnumerator routine;
+            public float wait;
+            public int frame;
         }
 
         static void Overlaps()

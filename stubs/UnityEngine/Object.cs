@@ -77,10 +77,9 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            var found = new List<T>();
-            if (activeSelf) found.AddRange(components.Where(c => c != null).OfType<T>());
-            if (activeSelf) foreach (var child in transform.children) found.AddRange(child.gameObject.GetComponentsInChildren<T>());
-            return found.ToArray();
+            if (!activeSelf) return new T[0];
+            return components.Where(c => c != null).OfType<T>()
+                .Concat(transform.children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>())).ToArray();
         }
 
         public static GameObject FindGameObjectWithTag(string tag) => Engine.Objects.FirstOrDefault(g => g.tag == tag);
@@ -119,10 +118,11 @@ namespace UnityEngine
         float z;
 
         static float Turn(float angle) => (angle % 360 + 360) % 360;
-        float worldZ => Turn(z + (parent == null ? 0 : parent.worldZ));
+        float parentZ => parent == null ? 0 : parent.worldZ;
+        float worldZ => Turn(z + parentZ);
 
         public Quaternion localRotation { get => Quaternion.Euler(0, 0, z); set => z = Turn(value.z); }
-        public Quaternion rotation { get => Quaternion.Euler(0, 0, worldZ); set => z = Turn(value.z - (parent == null ? 0 : parent.worldZ)); }
+        public Quaternion rotation { get => Quaternion.Euler(0, 0, worldZ); set => z = Turn(value.z - parentZ); }
         public Vector3 localEulerAngles => new Vector3(0, 0, z);
 
         public void Rotate(float x, float y, float angle) => z = Turn(z + angle);
