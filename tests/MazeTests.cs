@@ -57,7 +57,7 @@ public class MazeTests
         screen = Game.Command("click reset");
         Assert.Contains("narrator: " + Text("landn1"), screen);
         Assert.Equal(-5.2f, Maze.Pirate.transform.position.x, 3);
-        Assert.Equal(3, GameControl.control.highscores.Count);
+        Assert.Equal(2, GameControl.control.highscores.Count);
     }
 
     static string ToThePuzzle()

@@ -93,10 +93,6 @@ public class GameControl : MonoBehaviour
     public void restart()
     {
 
-        score = 1000000 - (int)timepass;
-        highscores.Add(score);
-        highscores.Sort();
-        Save();
         timepass = 0;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 
