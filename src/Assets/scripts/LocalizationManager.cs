@@ -75,20 +75,19 @@ public class LocalizationManager : MonoBehaviour
 
     public void switchLanguage(string lang)
     {
-        var temp = lang;
-        var loadedData = Resources.Load(temp) as TextAsset;
+        var loadedData = Resources.Load(lang) as TextAsset;
         Debug.Assert(loadedData != null);
         
         string dataAsJson = loadedData.ToString();
         localizedText = new Dictionary<string, string>();
-        LocalizationData loadedDataAsText2 = JsonUtility.FromJson<LocalizationData>(dataAsJson);
+        LocalizationData loadedDataAsText = JsonUtility.FromJson<LocalizationData>(dataAsJson);
 
-        for (int i = 0; i < loadedDataAsText2.items.Length; i++)
+        for (int i = 0; i < loadedDataAsText.items.Length; i++)
         {
-            Debug.Log(loadedDataAsText2.items[i].key + " " + loadedDataAsText2.items[i].value);
-            if (loadedDataAsText2.items[i].key != null)
+            Debug.Log(loadedDataAsText.items[i].key + " " + loadedDataAsText.items[i].value);
+            if (loadedDataAsText.items[i].key != null)
             {
-                localizedText.Add(loadedDataAsText2.items[i].key, loadedDataAsText2.items[i].value);
+                localizedText.Add(loadedDataAsText.items[i].key, loadedDataAsText.items[i].value);
             }
         }
         isReady = true;
