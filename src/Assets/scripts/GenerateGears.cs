@@ -93,7 +93,7 @@ public class GenerateGears : MonoBehaviour
         foreach (var gear in gears)
         {
             var angle = Mathf.Abs(gear.transform.GetComponent<RectTransform>().localEulerAngles.z);
-            if (Mathf.Abs(angle - 270 / 2) > 1)
+            if (Mathf.Abs(angle - 135) > 1)
             {
                 validSolution = false;
             }
