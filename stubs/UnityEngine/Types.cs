@@ -39,7 +39,7 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => random.Next(min, max);
-        public static float Range(float min, float max) => min + (max - min) * random.Next(0, (1 << 24) + 1) / (float)(1 << 24);
+        public static float Range(float min, float max) => min + (max - min) * random.Next(0, (1 << 24) + 1) / (1 << 24);
     }
 
     public static class Time
